@@ -252,7 +252,7 @@ public class ChoiceText : MonoBehaviour
 
         // The fill goes from 0 at the clip start to 1 at its end. For a 4 second clip, 1 second in
         // gives 0.25.
-        timeImage.fillAmount = 1 - timer / duration;
+        timeImage.fillAmount = timer / duration;
 
         canvasGroup.alpha = alpha;
 

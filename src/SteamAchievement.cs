@@ -9,6 +9,14 @@ public class SteamAchievement : MonoBehaviour
     [SerializeField] string ID;
     [SerializeField] bool unlockOnStart;
 
+    void Start()
+    {
+        if (unlockOnStart)
+        {
+            UnlockSteamAchievement();
+        }
+    }
+
     public void UnlockSteamAchievement()
     {
         UnlockSteamAchievement(ID);
