@@ -10,14 +10,16 @@ using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using UnityEngine.UI;
 
-List<GameObject> hidden = new List<GameObject>();
 List<GameObject> scene = new List<GameObject>();
 
 GameObject Make(string name, bool shown = true)
 {
     GameObject gameObject = new GameObject(name);
     gameObject.SetActive(false);
-    (shown ? scene : hidden).Add(gameObject);
+    if (shown)
+    {
+        scene.Add(gameObject);
+    }
     return gameObject;
 }
 
