@@ -49,7 +49,15 @@ public class CanvasGroupControlBehaviour : PlayableBehaviour
         }
         else if (time >= endTime)
         {
-            alpha = 1 - ((time - endTime) / endFadeDuration);
+            // A zero end fade hides the group at once and avoids dividing by zero.
+            if (endFadeDuration == 0)
+            {
+                alpha = 0;
+            }
+            else
+            {
+                alpha = 1 - ((time - endTime) / endFadeDuration);
+            }
         }
         else
         {

@@ -362,11 +362,13 @@ public class ChoiceText : MonoBehaviour
     }
 
     /// <summary>
-    /// Called either when the clip time reaches its end or when the clip is paused. Off guards
-    /// itself with onChoose, so a second call only appends text if nothing was chosen.
+    /// Called either when the clip time reaches its end or when the clip is paused. Only the first
+    /// call counts: Off clears onChoose, so a second call does nothing.
     /// </summary>
     public void OnEndTimer()
     {
+        if (!onChoose) { return; }
+
         Off(true);
 
         if (!chosen)

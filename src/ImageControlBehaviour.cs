@@ -55,8 +55,15 @@ public class ImageControlBehaviour : PlayableBehaviour
         }
         else if (time >= endTime)
         {
-            // Unlike the start fade, a zero endFadeDuration is not guarded here.
-            alpha = 1 - ((time - endTime) / endFadeDuration);
+            // A zero end fade hides the image at once and avoids dividing by zero.
+            if (endFadeDuration == 0)
+            {
+                alpha = 0;
+            }
+            else
+            {
+                alpha = 1 - ((time - endTime) / endFadeDuration);
+            }
         }
         else
         {

@@ -20,8 +20,14 @@ public class ObjectFade : MonoBehaviour
     private IEnumerator fadeInCo;
     private IEnumerator fadeOutCo;
 
+    // The audio's own volume, taken at start, which a fade out brings back after a fade in has
+    // silenced it.
+    private float audioVolume;
+
     void Start()
     {
+        if (audioSource) { audioVolume = audioSource.volume; }
+
         if (onStart)
         {
             FadeOut();
@@ -81,7 +87,7 @@ public class ObjectFade : MonoBehaviour
     IEnumerator FadeInCo(float d)
     {
         float time = d;
-        // The starting volume is captured at the start of each fade, so starting a new fade
+        // The starting volume is captured at the start of each fade in, so starting a new fade in
         // halfway through scales from the current volume.
         float volume = 1;
 
@@ -117,7 +123,7 @@ public class ObjectFade : MonoBehaviour
 
         if (audioSource)
         {
-            volume = audioSource.volume;
+            volume = audioVolume;
         }
 
         while (true)
@@ -131,7 +137,7 @@ public class ObjectFade : MonoBehaviour
             if (time <= 0)
             {
                 ChangeAlpha(0);
-                // Fading out restores the volume captured at its start.
+                // Fading out restores the audio's own volume.
                 ChangeVolume(volume);
                 OnEndFadeOut?.Invoke();
                 break;

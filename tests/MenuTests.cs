@@ -39,6 +39,9 @@ public class MenuTests : SceneTest
         Assert.Equal(1, image.color.a);
         Assert.Equal(0, music.volume);
         Assert.Equal(1, fadedIn);
+        fade.FadeOut();
+        Run(1);
+        Assert.Equal(0.8f, music.volume);
 
         Image silent = Add<Image>();
         Load<ObjectFade>("image", silent, "duration", 0.5f).FadeIn();

@@ -83,10 +83,12 @@ public class TimelineTests : SceneTest
         Assert.Equal(0, fade2.alpha);
         Assert.False(panel.activeSelf);
 
-        Run(8);
+        Run(7.75f);
         Assert.True(panel.activeSelf);
+        // A frame sampled at the clip's end runs out the timer before the clip's pause does.
+        choice.TEMPcorutine(4);
         Assert.Equal(0.5f, choice.canvasGroup.alpha);
-        Run(1.25f);
+        Run(1.5f);
         Assert.False(panel.activeSelf);
         Assert.Equal(1, missed.value);
         Assert.Equal("You stayed.\n\n\n", intermission.text);
