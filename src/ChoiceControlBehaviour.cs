@@ -37,11 +37,11 @@ public class ChoiceControlBehaviour : PlayableBehaviour
         if (!postStart)
         {
             choice.StartChoice((float)playable.GetDuration(), choice1, choice2, result1, result2, (float)playable.GetTime(), endParagraph);
-            choice.TEMPstartCorutine();
+            choice.ResetTimers();
             postStart = true;
         }
 
-        choice.TEMPcorutine((float)playable.GetTime());
+        choice.UpdateChoice((float)playable.GetTime());
 
     }
 

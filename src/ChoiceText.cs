@@ -222,7 +222,7 @@ public class ChoiceText : MonoBehaviour
     float timeEndFade;
     float timeStartFade;
 
-    public void TEMPstartCorutine()
+    public void ResetTimers()
     {
         timeDuration = duration;
         timeEndFade = startFadeDuration;
@@ -233,7 +233,7 @@ public class ChoiceText : MonoBehaviour
     /// The timeline drives this every frame with the clip's local time. Once Off has cleared
     /// onChoose, later frames do nothing.
     /// </summary>
-    public void TEMPcorutine(float timer)
+    public void UpdateChoice(float timer)
     {
         if (!onChoose) { return; }
 

@@ -86,7 +86,7 @@ public class TimelineTests : SceneTest
         Run(7.75f);
         Assert.True(panel.activeSelf);
         // A frame sampled at the clip's end runs out the timer before the clip's pause does.
-        choice.TEMPcorutine(4);
+        choice.UpdateChoice(4);
         Assert.Equal(0.5f, choice.canvasGroup.alpha);
         Run(1.5f);
         Assert.False(panel.activeSelf);
