@@ -50,7 +50,7 @@ public class ResolutionUtility : MonoBehaviour
         }
 
         // The label is optional. The toggle still works without it.
-        if (!!text)
+        if (text)
         {
             text.text = s;
         }
